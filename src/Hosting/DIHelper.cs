@@ -1,0 +1,16 @@
+using System;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace GallaTor.Hosting;
+
+public static class DIHelper
+{
+    /// <summary>
+    /// Each call builds a new provider that the caller owns and should dispose.
+    /// </summary>
+    public static IServiceProvider GetEmptyServiceProvider()
+    {
+        var services = new ServiceCollection();
+        return services.BuildServiceProvider();
+    }
+}
