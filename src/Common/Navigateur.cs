@@ -22,7 +22,7 @@ namespace GallaTor.Common {
 				return null;
 			}
 
-			var sInfo = new ProcessStartInfo(url.ToString());
+			var sInfo = new ProcessStartInfo(url.ToString()) { UseShellExecute = true };
 
 			try {
 				return Process.Start(sInfo);

@@ -6,7 +6,6 @@ using System.IO.Compression;
 using System.IO.Abstractions;
 using System.Diagnostics.CodeAnalysis;
 using GallaTor.Extensions;
-using GallaTor.Update.Resources;
 
 namespace GallaTor.Update
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Runtime.Serialization;
 using System.Security;
-using GallaTor.CSharp;
 using GallaTor.Data;
 using GallaTor.Diagnostics;
 using GallaTor.Extensions;

@@ -1,5 +1,4 @@
 using System;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
 
 namespace GallaTor.Objets.Core

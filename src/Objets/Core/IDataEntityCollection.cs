@@ -9,7 +9,7 @@ namespace GallaTor.Objets.Core
 	/// collection. The key lookup returns -1 when nothing matches, like FindObjectIndexByGuid does
 	/// for ObjectId.
 	/// </summary>
-	public interface IDataEntityCollection : IEntityCollection, IDataLoading, IDataProcesssingEvents, IDataQueryExecEvents {
+	public interface IDataEntityCollection : IEntityCollection, IDataLoading, IDataProcessingBasicEvent, IDataQueryExecEvents {
 
 		/// <summary>
 		/// Fill the collection with the specified data table.

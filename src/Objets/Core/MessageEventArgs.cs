@@ -1,5 +1,4 @@
 using System;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
 using GallaTor.UI.Core;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
 
 namespace GallaTor.Objets.Core

@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
-using GallaTor.Collections;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
-using GallaTor.Reflection;
 
 namespace GallaTor.Objets.Core
 {

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
 using GallaTor.Extensions;
 using GallaTor.FastSerializer;

@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security;
-using GallaTor.Collections;
-using GallaTor.CSharp;
 using GallaTor.Diagnostics;
 using GallaTor.FastSerializer;
-using GallaTor.Reflection;
 
 namespace GallaTor.Objets.Core
 {
