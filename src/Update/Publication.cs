@@ -215,7 +215,7 @@ namespace GallaTor.Update
 
             if (!xFile.Exists)
             {
-                throw new InvalidOperationException(CB_Update.Publication_LoadZipFile_ConfigFileNotExists.ToFormat(xFile.FullName));
+                throw new InvalidOperationException(CB_Update.Publication_LoadXmlFile_ConfigNotExists.ToFormat(xFile.FullName));
             }
 
             _catalog = new PublicationCatalog(xFile, _appName);
