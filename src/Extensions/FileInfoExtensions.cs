@@ -46,7 +46,7 @@ namespace GallaTor.Extensions
             {
                 // The search starts just before the last separator it found, so the same separator
                 // is never counted twice.
-                pos = result.LastIndexOf(separator, pos - 1);
+                pos = pos > 0 ? result.LastIndexOf(separator, pos - 1) : -1;
                 if (pos == -1)
                     break;
                 
