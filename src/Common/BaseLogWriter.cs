@@ -387,7 +387,7 @@ namespace GallaTor.Common {
 							"{0}_{1}-{2}.log".ToFormatInvariant(
 
 								// Garder le nom du fichier original, sans l'extension
-								fi.Name.Replace(fi.Extension,""),
+								Path.GetFileNameWithoutExtension(fi.Name),
 
 								// Date dans le nom du fichier (grand format)
 								date.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
@@ -401,7 +401,7 @@ namespace GallaTor.Common {
 							"{0}_{1}-{2}({3}).log".ToFormatInvariant(
 
 								// Garder le nom du fichier original, sans l'extension
-								fi.Name.Replace(fi.Extension,""),
+								Path.GetFileNameWithoutExtension(fi.Name),
 
 								// Date dans le nom du fichier (grand format)
 								date.ToString("yyyyMMdd", CultureInfo.InvariantCulture),

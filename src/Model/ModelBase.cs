@@ -568,7 +568,7 @@ namespace GallaTor.Model {
         /// <value>
         /// <c>true</c> if this instance has validation errors; otherwise, <c>false</c>.
         /// </value>
-        public bool HasValidationErrors => string.IsNullOrEmpty(Error) | _validationErrors.Values.Any(err => !string.IsNullOrEmpty(err));
+        public bool HasValidationErrors => !string.IsNullOrWhiteSpace(Error) | _validationErrors.Values.Any(err => !string.IsNullOrEmpty(err));
         #endregion        
     }
 }

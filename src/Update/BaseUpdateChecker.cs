@@ -179,7 +179,7 @@ namespace GallaTor.Update
                     _ = majArguments.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " /A:{0}", _fileSystem.Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location).Replace(' ', '¤'));
                 }
 
-                _ = majArguments.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " /D:{0}", $"{SourceDirectory.FullName}\\".Replace(' ', '¤')); // Pour les fichiers zip
+                _ = majArguments.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " /D:{0}", $"{SourceDirectory.FullName}{_fileSystem.Path.DirectorySeparatorChar}".Replace(' ', '¤')); // Pour les fichiers zip
                 if (action.FichiersACharger.Count > 0)
                 {
                     _ = majArguments.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " /M:{0}", action.FichiersAChargerText.Replace(' ', '¤'));

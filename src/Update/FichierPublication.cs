@@ -28,7 +28,7 @@ namespace GallaTor.Update
                 throw new System.ArgumentNullException(nameof(rootDirectory));
             }
 
-            CheminRelatif = file.FullName.Replace(rootDirectory.FullName, string.Empty).Replace(file.Name, string.Empty);
+            CheminRelatif = file.FullName.Replace(rootDirectory.FullName, string.Empty)[..^file.Name.Length];
             NomFichier = file.Name;
             Id = CheminRelatif + NomFichier;
             DateModification = file.LastWriteTimeUtc;

@@ -136,6 +136,8 @@ public class LoggingTests
         fs.File.WriteAllText("/app/app.log", "ancien log");
         fs.File.SetLastWriteTime("/app/app.log", new DateTime(2026, 12, 1, 8, 9, 10));
         fs.File.WriteAllText("/app/app_SqlSpy.log", "espion");
+        fs.File.WriteAllText("/app/import.logistique.log", "import");
+        fs.File.SetLastWriteTime("/app/import.logistique.log", new DateTime(2026, 12, 12, 12, 0, 0));
         fs.Directory.CreateDirectory("/app/LogArchives");
         fs.File.WriteAllText("/app/LogArchives/app_20261201-080910.log", "homonyme");
         fs.File.WriteAllText("/app/LogArchives/vieille.log", "");
@@ -148,6 +150,7 @@ public class LoggingTests
         Assert.False(fs.File.Exists("/app/app.log"));
         Assert.Equal("ancien log", fs.File.ReadAllText("/app/LogArchives/app_20261201-080910(1).log"));
         Assert.Equal("homonyme", fs.File.ReadAllText("/app/LogArchives/app_20261201-080910.log"));
+        Assert.Equal("import", fs.File.ReadAllText("/app/LogArchives/import.logistique_20261212-120000.log"));
         Assert.True(fs.File.Exists("/app/app_SqlSpy.log"));
         Assert.False(fs.File.Exists("/app/LogArchives/vieille.log"));
         Assert.True(fs.File.Exists("/app/LogArchives/recente.log"));

@@ -126,8 +126,10 @@ public class ModelBaseTests
         var modele = new PersonneModel(Dupont(), persiste: true);
         var noms = new List<string>();
         modele.PropertyChanged += (s, e) => noms.Add(e.PropertyName);
+        Assert.False(modele.HasValidationErrors);   // rien de validé
 
         modele.ReplaceGlobalValidationErrors(new Collection<string> { "Doublon en base", "Compte bloqué" });
+        Assert.True(modele.HasValidationErrors);    // erreurs globales seules
         modele.Nom = "";
 
         Assert.Contains(nameof(modele.Error), noms);
@@ -137,6 +139,7 @@ public class ModelBaseTests
         modele.ReplaceGlobalValidationErrors(new Collection<string>());
         modele.Nom = "ABC";
         Assert.Empty(Lignes(modele.Error));
+        Assert.False(modele.HasValidationErrors);
         Assert.Throws<ArgumentNullException>(() => modele.ReplaceGlobalValidationErrors(null));
     }
 

@@ -59,12 +59,16 @@ public class PublicationTests : IDisposable
     [Fact]
     public void ToutesExtensions_SaveFilesToXmlPuisLoadXmlFile()
     {
+        Ecrire("app/LICENSES/LICENSE", "L");   // dossier dont le nom contient celui du fichier
         new Publication("App").SaveFilesToXml(Dossier("app"), ["dll", "[ALL-EXTENSIONS]"], Dossier("app/publish"));
 
         var relue = new Publication("App");
         relue.LoadXmlFile(Fichier("app/App.xml"));
 
-        Assert.Equal(["a.dll", "b.txt", "c.log"], relue.Files!.Select(f => f.NomFichier).OrderBy(n => n));
+        Assert.Equal(["LICENSE", "a.dll", "b.txt", "c.log"], relue.Files!.Select(f => f.NomFichier).OrderBy(n => n, StringComparer.Ordinal));
+        string sep = Path.DirectorySeparatorChar.ToString();
+        var licence = Assert.Single(relue.Files!, f => f.NomFichier == "LICENSE");
+        Assert.Equal((sep + "LICENSES" + sep, sep + "LICENSES" + sep + "LICENSE"), (licence.CheminRelatif, licence.Id));
         Assert.Equal(".[ALL-EXTENSIONS]", Assert.Single(relue.Extensions!).Extension);
     }
 

@@ -73,7 +73,7 @@ public class UpdateCheckerTests : IDisposable
         string[] arguments = File.ReadAllText(Path.Combine(_racine, "local/Majeur.cfg")).Split(' ');
         string sep = Path.DirectorySeparatorChar.ToString();
         Assert.Equal("/A:Mon¤Appli.exe", arguments[0]);
-        Assert.Equal("/D:" + Path.Combine(_racine, "app") + "\\", arguments[1]);
+        Assert.Equal("/D:" + Path.Combine(_racine, "app") + sep, arguments[1]);
         Assert.Equal([sep + "a.dll", sep + "sub" + sep + "b.dll"], arguments[2].Substring(3).Split(';').Order());
         Assert.Equal("/S:" + sep + "c.dll", arguments[3]);
         Assert.Equal(4, arguments.Length);
