@@ -2,6 +2,7 @@ using System;
 using System.Data.Common;
 using System.Globalization;
 using GallaTor.Data.Common;
+using GallaTor.Diagnostics;
 
 namespace GallaTor.Data;
 
@@ -62,6 +63,7 @@ public abstract class DBWorker
                 using (DbCommand cmd = cn.CreateCommand())
                 {
                     cmd.CommandText = DatabaseVersionQuery;
+                    DataAccessSpy.LogCommand(cmd);
                     object result;
                     try
                     {

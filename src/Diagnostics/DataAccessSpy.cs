@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.IO;
 using System.IO.Abstractions;
 using GallaTor.Common;
@@ -57,6 +58,21 @@ namespace GallaTor.Diagnostics {
 			_logWriter.Logger(LogMode.NewLineNoHour, '-', 76);
 			_currentGuid = Guid.Empty;
 			SpyActive = false;
+		}
+
+		/// <summary>
+		/// Ecrit le texte d'une commande, puis le nom et la valeur de chacun de ses paramètres,
+		/// dans la partie ouverte ; ne fait rien si aucune partie n'est ouverte.
+		/// </summary>
+		/// <param name="cmd">Commande sur le point d'être exécutée.</param>
+		public static void LogCommand (DbCommand cmd) {
+			if (!SpyActive) {
+				return;
+			}
+			_logWriter.Logger(LogMode.NewLineWithHour, cmd.CommandText);
+			foreach (DbParameter param in cmd.Parameters) {
+				_logWriter.Logger(LogMode.NewLineNoHour, "    {0} = {1}", param.ParameterName, param.Value);
+			}
 		}
 
 		/// <summary>

@@ -67,6 +67,7 @@ public class DataEntityTests
     {
         string fichier = Path.Combine(AppContext.BaseDirectory, System.Reflection.Assembly.GetEntryAssembly()!.GetName().Name + "_SqlSpy.log");
         var client = new Client();
+        var worker = new DatabaseCheckerTests.BaseSqlite("Data Source=:memory:");
 
         client.BeginLoggingSqlCommands("Requêtes avant", true);
         client.StopLoggingSqlCommands();
@@ -75,13 +76,16 @@ public class DataEntityTests
         Assert.True(DataEntity.LoggingSqlCommands);
         new Client().StopLoggingSqlCommands();
         Assert.True(DataEntity.LoggingSqlCommands);
+        _ = worker.DatabaseVersion;   // requête écrite dans la partie ouverte
 
         client.StopLoggingSqlCommands();
+        _ = worker.DatabaseVersion;   // aucune partie ouverte : rien d'écrit
 
         Assert.False(DataEntity.LoggingSqlCommands);
         string texte = File.ReadAllText(fichier, Encoding.Latin1);
         Assert.DoesNotContain("REQUÊTES AVANT", texte);
         Assert.Contains(" REQUÊTES CLIENTS\n", texte);
+        Assert.Equal(2, texte.Split("SELECT MAX(Version) FROM VersionBase").Length);   // une seule fois, dans la partie
         Assert.EndsWith("\n" + new string(' ', 20) + new string('-', 76), texte);
     }
 }

@@ -27,7 +27,7 @@ public class DatabaseCheckerTests : IDisposable
     /// <summary>
     /// Base de l'application : un fichier SQLite avec sa table des versions.
     /// </summary>
-    private sealed class BaseSqlite(string connexion) : DBWorker
+    internal sealed class BaseSqlite(string connexion) : DBWorker
     {
         public override DatabaseName DatabaseName => DatabaseName.Misc;
         protected override DbConnection CreateConnection() => new SqliteConnection(connexion);
