@@ -134,8 +134,8 @@ public abstract class BaseDatabaseChecker<TWorker>
                 // In debug mode an unknown version only warns and lets the application continue.
                 if (isDebugMode)
                 {
-                    UserMessage.MessageWarning(CB_Data.BaseDatabaseChecker_InternalCheckDatabase_WarnOldComponents_Titel
-                        , (CB_Data.BaseDatabaseChecker_InternalCheckDatabase_WarnDbNewerThanComponents_Message + CB_Data.BaseDatabaseChecker_InternalCheckDatabase_Warn_DebugSuffix_Message).ToFormatInvariant(_databaseWorker.DatabaseName, strDBVersion, CurrentLibraryVersion)
+                    UserMessage.MessageWarning(CB_Data.BaseDatabaseChecker_InternalCheckDatabase_WarnVersionNotFound_Titel
+                        , (CB_Data.BaseDatabaseChecker_InternalCheckDatabase_WarnVersionNotFound_Message + CB_Data.BaseDatabaseChecker_InternalCheckDatabase_Warn_DebugSuffix_Message).ToFormatInvariant(_databaseWorker.DatabaseName)
                         );
 
                     MessageLogger.Logger(LogMode.BigLogTitle, CB_Data.BaseDatabaseChecker_InternalCheckDatabase_DbCheckFailed_LogMessage.ToFormatInvariant(_databaseWorker.DatabaseName));

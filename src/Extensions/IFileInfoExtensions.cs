@@ -15,9 +15,9 @@ namespace GallaTor.Extensions
 			// Vérification du paramètre
 			if (file == null) throw new ArgumentNullException("file");
 
-			// The file is opened with FileStream on the real disk, not through file.FileSystem, so
-			// a test file system is not used here.
-			using (FileStream fileCrypt = new FileStream(file.FullName, FileMode.Open, FileAccess.Read))
+			// The file is opened read-only through its own file system, so a test file system is
+			// used too.
+			using (Stream fileCrypt = file.OpenRead())
 			{
 				using (MD5 md5 = MD5.Create())
 				{
@@ -46,7 +46,7 @@ namespace GallaTor.Extensions
 			// ".../b/c.txt".
 			while (depth >= 0)
 			{
-				pos = result.LastIndexOf(separator, pos - 1);
+				pos = pos > 0 ? result.LastIndexOf(separator, pos - 1) : -1;
 				if (pos == -1)
 					break;
 

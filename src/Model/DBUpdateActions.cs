@@ -6,19 +6,19 @@ namespace GallaTor.Model {
 	[System.Flags]
 	public enum DBUpdateActions {
 		/// <summary>Défini comme étant une instruction vide.</summary>
-		None,
+		None = 0,
 
 		/// <summary>Instruit à ignoré la mise à jour de la base de données.</summary>
-		Ignore,
+		Ignore = 1,
 
 		/// <summary>Instruit à ajouter une nouvelle ligne dans la base de données.</summary>
-		Add,
+		Add = 2,
 
 		/// <summary>Instruit à modifier une ligne dans la base de données.</summary>
-		Modify,
+		Modify = 4,
 
 		/// <summary>Instruit à effacer une ligne dans la base de données.</summary>
-		Delete,
+		Delete = 8,
 
 	}
 }

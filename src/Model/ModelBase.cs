@@ -436,7 +436,7 @@ namespace GallaTor.Model {
         /// <summary>
         /// Cache des information des propriétés pour accélérer l'accès à l'information pour chaque utilisation.
         /// </summary>
-        private readonly static Dictionary<Type, IEnumerable<PropertyInfo>> _propertiesCache = new Dictionary<Type, IEnumerable<PropertyInfo>>();
+        private readonly static ConcurrentDictionary<Type, IEnumerable<PropertyInfo>> _propertiesCache = new ConcurrentDictionary<Type, IEnumerable<PropertyInfo>>();
 
         /// <summary>
         /// Used lock for read and write from <see cref="_propertiesCache"/>.
@@ -451,13 +451,13 @@ namespace GallaTor.Model {
         /// </returns>
         private IEnumerable<PropertyInfo> GetClassProperties() {
             // This is double-checked caching keyed by runtime type. The first lookup happens
-            // outside the lock, and the stored value is a lazy query that runs again on each
-            // enumeration.
+            // outside the lock, which the concurrent dictionary allows, and the stored value is a
+            // lazy query that runs again on each enumeration.
             if (!_propertiesCache.TryGetValue(this.GetType(), out IEnumerable<PropertyInfo>? result)) {
                 lock (_lock) {
                     if (!_propertiesCache.TryGetValue(this.GetType(), out result)) {
                         result = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanRead & p.CanWrite);
-                        _propertiesCache.Add(this.GetType(), result);
+                        _propertiesCache.TryAdd(this.GetType(), result);
                     }
                 }
             }

@@ -12,13 +12,13 @@ namespace GallaTor.Model {
 	[System.Flags]
 	public enum ModelDataStates {
 		/// <summary>
-		/// Values run 0 to 4 in declaration order.
+		/// Each state is its own bit, so flag tests and combinations stay distinct.
 		/// </summary>
-		None,
-		Unchanged,
-		Detached,
-		Modified,
-		Deleted,
+		None = 0,
+		Unchanged = 1,
+		Detached = 2,
+		Modified = 4,
+		Deleted = 8,
 	}
 	#endregion
 

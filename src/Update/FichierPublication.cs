@@ -52,7 +52,7 @@ namespace GallaTor.Update
             Id = dRow["ID"].ToString();
             CheminRelatif = dRow["CheminRelatif"].ToString();
             NomFichier = dRow["NomFichier"].ToString();
-            DateModification = System.DateTime.Parse(dRow["DateModif"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            DateModification = System.Convert.ToDateTime(dRow["DateModif"], System.Globalization.CultureInfo.InvariantCulture);
             Taille = long.Parse(dRow["Taille"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
             MD5Hash = dRow["MD5Hash"].ToString();
             ExtensionFichier = dRow["ExtensionFichier"].ToString();

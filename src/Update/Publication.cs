@@ -179,9 +179,8 @@ namespace GallaTor.Update
 
             using (ZipArchive archive = ZipFile.OpenRead(zFile.FullName))
             {
-                // ExtractToDirectory throws if any entry already exists in tempDir, so leftovers
-                // other than the XML file can make this fail.
-                archive.ExtractToDirectory(tempDir);
+                // Entries left in tempDir by an earlier load that failed are overwritten.
+                archive.ExtractToDirectory(tempDir, true);
             }
 
             // The FileInfo was built before extraction and keeps its old state until it is

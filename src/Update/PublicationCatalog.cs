@@ -66,8 +66,8 @@ namespace GallaTor.Update
                 dsCat.Locale = CultureInfo.InvariantCulture;
                 dsCat.ReadXml(files.FullName);
 
-                // The XML must contain both tables; if either one is missing, the null-forgiving
-                // access throws a NullReferenceException.
+                // The XML must contain both tables; BuildXmlFile writes them with their schema, even
+                // when empty.
                 foreach (DataRow dr in dsCat.Tables[FILE_TABLENAME]!.Rows)
                 {
                     this.Add(new FichierPublication(dr));
@@ -148,9 +148,9 @@ namespace GallaTor.Update
 
                 FichierPublication fp = new FichierPublication(file, _rootDirectory!);
 
-                // Substring test on the full path: files in the publish folder and in any folder
-                // whose path contains it are skipped.
-                if (_publishAppDir == null || !file.DirectoryName!.Contains(_publishAppDir.FullName))
+                // Files in the publish folder and its sub-folders are skipped, whatever the case of
+                // the path, as the catalog's Ids ignore case.
+                if (_publishAppDir == null || !(file.DirectoryName + Path.DirectorySeparatorChar).StartsWith(Path.TrimEndingDirectorySeparator(_publishAppDir.FullName) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     if (allowAllExt)
                     {
@@ -249,7 +249,7 @@ namespace GallaTor.Update
                     colsFiles.Add(new DataColumn("ID", Type.GetType("System.String")!));
                     colsFiles.Add(new DataColumn("CheminRelatif", Type.GetType("System.String")!));
                     colsFiles.Add(new DataColumn("NomFichier", Type.GetType("System.String")!));
-                    colsFiles.Add(new DataColumn("DateModif", Type.GetType("System.DateTime")!));
+                    colsFiles.Add(new DataColumn("DateModif", Type.GetType("System.DateTime")!) { DateTimeMode = DataSetDateTime.Utc });
                     colsFiles.Add(new DataColumn("Taille", Type.GetType("System.Int64")!));
                     colsFiles.Add(new DataColumn("MD5Hash", Type.GetType("System.String")!));
                     colsFiles.Add(new DataColumn("ExtensionFichier", Type.GetType("System.String")!));
@@ -286,8 +286,9 @@ namespace GallaTor.Update
                 IFileInfo xmlFile = fileSystem.FileInfo.New(fileSystem.Path.Combine(dir.FullName, appName + ".xml"));
 
                 // The tables were created in using blocks, but they still belong to ds here, so
-                // the write includes both tables.
-                ds.WriteXml(xmlFile.FullName);
+                // the write includes both tables, with their schema so that an empty table is
+                // read back.
+                ds.WriteXml(xmlFile.FullName, XmlWriteMode.WriteSchema);
 
                 return xmlFile;
             }

@@ -55,6 +55,9 @@ internal sealed class Client : DataEntity
         Nom = (string)dRow["Nom"];
         Position = rowPosition;
         SetObjectDatabasePrimaryKeyValue(dRow["Id"]);
+        // Une ligne d'un autre type d'entité : l'état persistant n'est pas gardé.
+        if (dRow.Table.Columns.Contains("AutreType"))
+            UnsetPersistentDataLoaded();
     }
 
     protected override void InternalSerializeOwnedData(SerializationWriter writer, object context)

@@ -29,6 +29,11 @@ public class DataEntityTests
         Assert.Equal(["DataReloading", "DataLoading", "DataLoaded", "DataReloaded"], evenements);
         Assert.Equal(("Durand", 1, 8), (client.Nom, client.Position, (int)client.Cle));
         Assert.False(client.IsDataReloading);
+
+        // Le type a changé pendant le chargement : l'entité n'est plus persistante.
+        client.LigneDeRechargement.Table.Columns.Add("AutreType");
+        Assert.True(client.Reload());
+        Assert.False(client.EstPersistant);
     }
 
     [Fact]

@@ -80,7 +80,7 @@ public class DatabaseCheckerTests : IDisposable
     [InlineData(-1, false, false, "La version de la base de données Misc est introuvable")]
     [InlineData(2, true, true, "plus ancienne que la version 3 attendue par les composants (mode débogage")]
     [InlineData(4, true, true, "plus récente que la version 3 attendue par les composants (mode débogage")]
-    [InlineData(null, true, true, "est en version ERROR")]
+    [InlineData(null, true, true, "Misc est introuvable : la table des versions est absente ou vide (mode débogage")]
     public void VersionDifferenteOuAbsente_PrevientEtRefuseSaufEnDebogage(int? version, bool debogage, bool attendu, string message)
     {
         var log = new LogDuProgramme();

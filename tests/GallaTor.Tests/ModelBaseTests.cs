@@ -44,6 +44,9 @@ public class ModelBaseTests
 
         modele.Nom = "DURAND";
         Assert.Equal((ModelDataStates.Modified, DBUpdateActions.Modify), (modele.DataState, modele.UpdateAction));
+        // Des drapeaux distincts : Modified ne contient ni Unchanged ni Detached, Modify ni Ignore ni Add.
+        Assert.False(modele.DataState.HasFlag(ModelDataStates.Unchanged) || modele.DataState.HasFlag(ModelDataStates.Detached));
+        Assert.False(modele.UpdateAction.HasFlag(DBUpdateActions.Ignore) || modele.UpdateAction.HasFlag(DBUpdateActions.Add));
         Assert.Equal("DUPONT", source.Nom);   // le modèle travaille sur une copie
         Assert.Equal("DURAND", modele.ExtractCurrentData().Nom);
 

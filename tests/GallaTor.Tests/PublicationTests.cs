@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO.Abstractions;
 using System.IO.Compression;
 using GallaTor.Update;
@@ -36,6 +37,9 @@ public class PublicationTests : IDisposable
         var traites = new List<(string, bool)>();
         var publication = new Publication("App");
         publication.FileProcessed += (s, e) => traites.Add((e.CurrentFile.Id, e.IsIndexed));
+        File.SetLastWriteTimeUtc(Path.Combine(_racine, "app/sub/b.txt"), new DateTime(2026, 3, 25, 10, 30, 0, DateTimeKind.Utc));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");   // un poste en français : 25/03/2026
 
         publication.SaveFilesToZip(Dossier("app"), ["dll", "*.txt"], Dossier("app/publish"));
 
@@ -47,6 +51,7 @@ public class PublicationTests : IDisposable
 
         var relue = new Publication("App");
         relue.LoadZipFile(Fichier("app/App_Update.zip"));
+        CultureInfo.CurrentCulture = culture;
 
         var b = Assert.Single(relue.Files!, f => f.NomFichier == "b.txt");
         Assert.Equal((sep + "sub" + sep, sep + "sub" + sep + "b.txt", 2L, ".txt"), (b.CheminRelatif, b.Id, b.Taille, b.ExtensionFichier));
@@ -70,6 +75,13 @@ public class PublicationTests : IDisposable
         var licence = Assert.Single(relue.Files!, f => f.NomFichier == "LICENSE");
         Assert.Equal((sep + "LICENSES" + sep, sep + "LICENSES" + sep + "LICENSE"), (licence.CheminRelatif, licence.Id));
         Assert.Equal(".[ALL-EXTENSIONS]", Assert.Single(relue.Extensions!).Extension);
+
+        // Un catalogue sans fichier se relit vide.
+        Directory.CreateDirectory(Path.Combine(_racine, "vide"));
+        new Publication("Vide").SaveFilesToXml(Dossier("vide"), ["dll"], Dossier("app/publish"));
+        var vide = new Publication("Vide");
+        vide.LoadXmlFile(Fichier("vide/Vide.xml"));
+        Assert.Empty(vide.Files!);
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class ScreenDescriptorTests
             { "Ville", 80, "Ville", true, false, FieldSortMode.NonDefini, FieldColorStyle.None, (object)null },
         };
 
-        Assert.Equal(new[] { FieldVisualType.NonDefini, FieldVisualType.ComboBox, FieldVisualType.ComboBox },
+        Assert.Equal(new[] { FieldVisualType.NonDefini, FieldVisualType.ComboBox, FieldVisualType.NonDefini },
             champs.Select(c => c.FieldVisualType));
         Assert.Same(pays, champs[1].ComboDataSource);
         Assert.Equal(("Nom", 120, "Nom", true), (champs[0].Titre, champs[0].Width, champs[0].DataMember, champs[0].Frozen));

@@ -94,7 +94,7 @@ namespace GallaTor.Objets.Core
             if (dTable == null) { throw new ArgumentNullException("dTable"); }
 
             // Allow derived classes to define a cleared collection before filling in with table elements
-            Fill(true, dTable);
+            Fill(false, dTable);
         }
 
         /// <summary>Evènement se déclenchant au début de l'exécution de la requête d'une entité.</summary>

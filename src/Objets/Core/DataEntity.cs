@@ -29,6 +29,11 @@ namespace GallaTor.Objets.Core
         private bool _estPersistant;
 
         /// <summary>
+        /// Si l'état persistant a été retiré pendant le chargement en cours
+        /// </summary>
+        private bool _persistanceRetiree;
+
+        /// <summary>
         /// Si l'objet est en cours de chargement des données
         /// </summary>
         private bool _isDataLoading;
@@ -409,10 +414,10 @@ namespace GallaTor.Objets.Core
         /// </summary>
         protected internal virtual void UnsetPersistentDataLoaded()
         {
-            // Lets a derived FillEntityFromDataRow drop persistence; LoadData calls
-            // SetPersistentDataLoaded afterwards unless the no-persistent flag was passed, which
-            // would set it back to true.
+            // Lets a derived FillEntityFromDataRow drop persistence; LoadData then does not call
+            // SetPersistentDataLoaded for the current load.
             _estPersistant = false;
+            _persistanceRetiree = true;
         }
         #endregion
 
@@ -496,11 +501,13 @@ namespace GallaTor.Objets.Core
             // fill throws, IsDataLoading stays true.
             this.OnDataLoading(EventArgs.Empty);
 
+            _persistanceRetiree = false;
             FillEntityFromDataRow(dRow, rowPosition);
             
-            if (!bNoDatastateChangeToPersistant)
+            if (!bNoDatastateChangeToPersistant && !_persistanceRetiree)
             {
-                // Skipped when the caller asks that loading not make the entity persistent.
+                // Skipped when the caller asks that loading not make the entity persistent, or
+                // when FillEntityFromDataRow called UnsetPersistentDataLoaded.
                 SetPersistentDataLoaded();
             }
 

@@ -76,12 +76,12 @@ namespace GallaTor.Objets.Core
                 {
                     switch (sortType)
                     {
-                        // Character sort compares ToString() text; a null property value makes
-                        // this throw NullReferenceException, which neither catch block handles.
-                        case SortType.Character: xValue = GetPropertyValue(fullPropertyPath, x).ToString(); yValue = GetPropertyValue(fullPropertyPath, y).ToString(); break;
+                        // Character sort compares ToString() text; a null property value counts as
+                        // empty text.
+                        case SortType.Character: xValue = GetPropertyValue(fullPropertyPath, x, string.Empty).ToString(); yValue = GetPropertyValue(fullPropertyPath, y, string.Empty).ToString(); break;
                         case SortType.DateTime: xValue = (DateTime)GetPropertyValue(fullPropertyPath, x, DateTime.MinValue); yValue = (DateTime)GetPropertyValue(fullPropertyPath, y, DateTime.MinValue); break;
                         case SortType.Boolean: xValue = (bool)GetPropertyValue(fullPropertyPath, x, false); yValue = (bool)GetPropertyValue(fullPropertyPath, y, false); break;
-                        case SortType.Char: xValue = (char)GetPropertyValue(fullPropertyPath, x); yValue = (char)GetPropertyValue(fullPropertyPath, y); break;
+                        case SortType.Char: xValue = (char)GetPropertyValue(fullPropertyPath, x, '\0'); yValue = (char)GetPropertyValue(fullPropertyPath, y, '\0'); break;
                         // The default 0 is a boxed int, so when the property is null the cast to
                         // sbyte, byte, short, long or the unsigned types throws
                         // InvalidCastException; unboxing also requires the exact type, so a long

@@ -358,10 +358,10 @@ namespace GallaTor.Objets.Security {
       /// <param name="iMaxLength">Longueur maximale du champ INVUSERNAME</param>
       /// <returns>Le nom nom utilisateur, tronqué sans ses espaces à droite, en majuscule</returns>
       public string GetNomUtilisateurTruncated(int iMaxLength) {
-         // The length is measured after Trim, but the short path returns the name untrimmed. For
-         // example "AB " with a maximum of 2 is returned as "AB " with its trailing space.
+         // The length is measured after Trim, and both paths return the trimmed name. For
+         // example "AB " with a maximum of 2 is returned as "AB".
          if (NomUtilisateur.Trim().Length <= iMaxLength) {
-            return NomUtilisateur.ToUpperInvariant();
+            return NomUtilisateur.Trim().ToUpperInvariant();
          }
          return NomUtilisateur.Trim().Substring(0, iMaxLength).ToUpperInvariant();
       }

@@ -67,8 +67,8 @@ namespace GallaTor.UI.Core  {
       /// <param name="eSortMode">Mode de classement des valeurs du champ.</param>
       /// <param name="comboDataSource">Source de données (si le champ est requis pour une valeur dans une ComboBox.  Null si le champ n'est pas une ComboBox.</param>
       public DataFieldInfo(string sTitre, int iWidth, string sDataMember, bool bReadOnly, bool bFrozen, FieldSortMode eSortMode, FieldColorStyle eColorStyle, object comboDataSource) {
-         // Passing an object argument selects this overload, so the field always becomes a
-         // ComboBox even when comboDataSource is null.
+         // Passing an object argument selects this overload; a null comboDataSource gives a
+         // plain field, as the parameter documentation says.
          Titre = sTitre;
          Width = iWidth;
          DataMember = sDataMember;
@@ -78,9 +78,9 @@ namespace GallaTor.UI.Core  {
          // Assigning SortMode a second time has no effect beyond the first assignment.
          SortMode = eSortMode;
          ColorStyle = eColorStyle;
-         // The visual type is forced here rather than taken from a parameter, which ties ComboBox
+         // The visual type is set here rather than taken from a parameter, which ties ComboBox
          // fields to this constructor and to ComboDataSource.
-         FieldVisualType = FieldVisualType.ComboBox;
+         FieldVisualType = comboDataSource == null ? FieldVisualType.NonDefini : FieldVisualType.ComboBox;
          ComboDataSource = comboDataSource;
       }
 

@@ -40,8 +40,8 @@ namespace GallaTor.UI.Core {
       /// <param name="eSortMode">Mode de classement des valeurs du chamo.</param>
       /// <param name="comboDataSource">source de données associé à un contrôle ComboBox.  Null si le champ n'est pas une ComboBox.</param>
       public void Add(string sTitre, int iWidth, string sDataMember, bool bReadOnly, bool bFrozen, FieldSortMode eSortMode, object comboDataSource) {
-         // Any object, including null, routes to the ComboBox constructor, so this overload always
-         // yields a ComboBox field with no check on the source.
+         // Any object, including null, routes to the constructor with a data source, which makes
+         // a ComboBox field unless the source is null.
          Add(new DataFieldInfo(sTitre, iWidth, sDataMember, bReadOnly, bFrozen, eSortMode, comboDataSource));
       }
 
@@ -79,8 +79,8 @@ namespace GallaTor.UI.Core {
       /// <param name="eColorStyle">Jeux de couleur à appliquer pour ce champ.</param>
       /// <param name="comboDataSource">source de données associé à un contrôle ComboBox.  Null si le champ n'est pas une ComboBox.</param>
       public void Add(string sTitre, int iWidth, string sDataMember, bool bReadOnly, bool bFrozen, FieldSortMode eSortMode, FieldColorStyle eColorStyle, object comboDataSource) {
-         // The colour style is kept alongside the data source, and the visual type is set to
-         // ComboBox by the constructor.
+         // The colour style is kept alongside the data source, and the visual type is set by the
+         // constructor (ComboBox unless the source is null).
          Add(new DataFieldInfo(sTitre, iWidth, sDataMember, bReadOnly, bFrozen, eSortMode, eColorStyle, comboDataSource));
       }
    }
