@@ -252,7 +252,7 @@ namespace GallaTor.Common {
 			using (IStreamWriter sr = RequestStreamWriter()) {
 				sr.Initialize(LogFileName, true, Encoding.GetEncoding(TXT_FRENCH_CODEPAGE));
 
-				var _s = new StringBuilder();
+				var sb = new StringBuilder();
 
 				// 20 espaces.
 				string hourBlock = new string(' ', 20);
@@ -268,60 +268,60 @@ namespace GallaTor.Common {
 				switch(style) {
 				case LogMode.NewLineNoHour:
 					// Ligne vierge (pas d'heure)
-					_s.AppendLine();
-					_s.Append(hourBlock);
-					_s.Append(logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
+					sb.AppendLine();
+					sb.Append(hourBlock);
+					sb.Append(logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
 					break;
 
 				case LogMode.ResultLine:
 					// Résultat
-					_s.AppendLine();
-					_s.Append(hourBlock);
-					_s.Append("    > ");
-					_s.Append(logMessage);
+					sb.AppendLine();
+					sb.Append(hourBlock);
+					sb.Append("    > ");
+					sb.Append(logMessage);
 					break;
 
 				case LogMode.LogPartTitle:
 					// Début de fichier (présence ou absence de saut de ligne)
 					if (sr.BaseStream.Length > 0) {
-						_s.AppendLine();
-						_s.AppendLine();
+						sb.AppendLine();
+						sb.AppendLine();
 					}
-					_s.AppendLine (logPartLine);
-					_s.AppendLine(" " + logMessage);
-					_s.AppendLine (logPartLine);
+					sb.AppendLine (logPartLine);
+					sb.AppendLine(" " + logMessage);
+					sb.AppendLine (logPartLine);
 					break;
 
 				case LogMode.EventLine:
-					_s.AppendLine();
-					_s.Append(headerWithDate + " >>>>>> " + logMessage + " <<<<<< ");
+					sb.AppendLine();
+					sb.Append(headerWithDate + " >>>>>> " + logMessage + " <<<<<< ");
 					break;
 
 				case LogMode.BigLogTitle:
 					// Début de fichier (présence ou absence de saut de ligne)
-					_s.AppendLine();
-					_s.AppendLine();
-					_s.AppendLine (typeTwoLine);
-					_s.AppendLine (typeOneLeft);
-					_s.AppendLine ("# " + logMessage);
-					_s.AppendLine (typeOneLeft);
-					_s.AppendLine (typeTwoLine);
+					sb.AppendLine();
+					sb.AppendLine();
+					sb.AppendLine (typeTwoLine);
+					sb.AppendLine (typeOneLeft);
+					sb.AppendLine ("# " + logMessage);
+					sb.AppendLine (typeOneLeft);
+					sb.AppendLine (typeTwoLine);
 					break;
 
 				case LogMode.NewLineWithHour:
 					// Création de trace ordinaire, en nouvelle ligne
-					_s.AppendLine();
-					_s.Append(headerWithDate + " - " + logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
+					sb.AppendLine();
+					sb.Append(headerWithDate + " - " + logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
 					break;
 
 				case LogMode.CurrrentLine:
 					// Création de trace ordinaire, dans la ligne courante
-					_s.Append(" " + logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
+					sb.Append(" " + logMessage.Replace(carriageReturn, carriageReturn + hourBlock));
 					break;
 
 				case LogMode.NewLineNoFormatting:
-					_s.AppendLine();
-					_s.Append(logMessage);
+					sb.AppendLine();
+					sb.Append(logMessage);
 					break;
 
 				default:
@@ -331,7 +331,7 @@ namespace GallaTor.Common {
 				}
 
 				// Au final, tout ce qui est log pour les grands titres, est en majuscules.
-				string _trace = _s.ToString();
+				string _trace = sb.ToString();
 				// Uppercasing is applied after formatting, so for EventLine the date header and
 				// the markers are included too. Digits and punctuation are unchanged.
 				if (style == LogMode.BigLogTitle | style == LogMode.EventLine | style == LogMode.LogPartTitle) {

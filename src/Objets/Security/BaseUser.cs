@@ -55,8 +55,8 @@ namespace GallaTor.Objets.Security {
          HostName = Dns.GetHostName();
          // When the host name resolves to nothing or only to loopback or IPv6 addresses, AdresseIP
          // stays null.
-         var c = Dns.GetHostAddresses(HostName);
-         foreach (var addrTest in c) {
+         var adresses = Dns.GetHostAddresses(HostName);
+         foreach (var addrTest in adresses) {
             // The first non-loopback IPv4 address in resolver order wins; on a machine with
             // several network cards, that order decides which one is kept.
             if (!(IPAddress.IsLoopback(addrTest)) && (addrTest.AddressFamily == AddressFamily.InterNetwork)) {

@@ -37,10 +37,10 @@ namespace GallaTor.UI.Core {
       public Guid GetId(string sLibelle) {
          // Labels are compared with ordinal, case-sensitive equality, and when several elements
          // share a label only the first in list order counts.
-         var cur = Items.Where(elt => elt.Libelle == sLibelle).Select(elt => elt.Id);
+         var ids = Items.Where(elt => elt.Libelle == sLibelle).Select(elt => elt.Id);
          // When no element matches, Guid.Empty is returned, which a caller cannot tell apart from
          // an element whose Id really is Guid.Empty.
-         return cur.Any() ? cur.ElementAtOrDefault(0) : Guid.Empty;
+         return ids.Any() ? ids.ElementAtOrDefault(0) : Guid.Empty;
       }
 
       /// <summary>
@@ -50,10 +50,10 @@ namespace GallaTor.UI.Core {
       /// <returns>True si l'élément de la liste a une coche à côté, False s'il n'est pas sélectionné dans la liste.</returns>
       public bool GetChecked(Guid id) {
          // If two elements share an id, only the first one's state is consulted.
-         var cu = Items.Where(elt => elt.Id == id).Select(elt => elt.Checked);
+         var coches = Items.Where(elt => elt.Id == id).Select(elt => elt.Checked);
          // An unknown id reports false, the same result as an element that exists but is
          // unchecked.
-         return cu.Any() && cu.ElementAtOrDefault(0);
+         return coches.Any() && coches.ElementAtOrDefault(0);
       }
 
       /// <summary>
