@@ -10,7 +10,6 @@ public static class DIHelper
     /// </summary>
     public static IServiceProvider GetEmptyServiceProvider()
     {
-        var services = new ServiceCollection();
-        return services.BuildServiceProvider();
+        return new ServiceCollection().BuildServiceProvider();
     }
 }

@@ -122,7 +122,6 @@ namespace GallaTor.Objets.Core
         /// <returns>La copie de l'objet</returns>
         protected SerializableObject CopyCore()
         {
-            SerializableObject bo;
             // A clone is made by serialising into a fresh SerializationInfo and passing it to the
             // type's deserialisation constructor.
             var info = new SerializationInfo(GetType(), new FormatterConverter());
@@ -130,8 +129,7 @@ namespace GallaTor.Objets.Core
             GetObjectData(info, context);
             // Every concrete type needs an (info, context) constructor, public or not, or
             // CreateInstance throws MissingMethodException.
-            bo = (SerializableObject)Activator.CreateInstance(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { info, context }, null)!;
-            return bo;
+            return (SerializableObject)Activator.CreateInstance(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { info, context }, null)!;
         }
         #endregion
 

@@ -375,8 +375,7 @@ namespace GallaTor.Objets.Security {
       public static string BuildUniqueId(int idApplication, string idTypeDroit) {
          // The key uses the invariant culture. For example application 3 and right "X" give
          // "[App_3]X".
-         var sKey = "[App_{0}]{1}".ToFormatInvariant(idApplication, idTypeDroit);
-         return sKey;
+         return "[App_{0}]{1}".ToFormatInvariant(idApplication, idTypeDroit);
       }
 
       /// <summary>
@@ -390,8 +389,7 @@ namespace GallaTor.Objets.Security {
          }
          // The profiles are copied, so later changes to the collection do not affect a principal
          // that has already been built.
-         var profils = identity.Profils.Cast<string>().ToList();
-         return new GenericPrincipal(identity, profils.ToArray());
+         return new GenericPrincipal(identity, identity.Profils.Cast<string>().ToArray());
       }
 
       /// <summary>
