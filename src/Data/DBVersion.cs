@@ -17,7 +17,7 @@ namespace GallaTor.Data
 
         private const int VERSIONNOTSET = -1;
         private int _version;
-        public bool IsSet => Value > -1;
+        public bool IsSet => Value > VERSIONNOTSET;
 
         public int Value => _version - 1;
 
