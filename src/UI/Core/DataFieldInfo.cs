@@ -75,8 +75,6 @@ namespace GallaTor.UI.Core  {
          ReadOnly = bReadOnly;
          Frozen = bFrozen;
          SortMode = eSortMode;
-         // Assigning SortMode a second time has no effect beyond the first assignment.
-         SortMode = eSortMode;
          ColorStyle = eColorStyle;
          // The visual type is set here rather than taken from a parameter, which ties ComboBox
          // fields to this constructor and to ComboDataSource.
